@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class BomBoostActive : MonoBehaviour
+{
+    GameManager gameManager;
+    PopupManager popupManager;
+
+    void Start()
+    {
+    }
+
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        // A pickup counts only for the "user" tag and only while no popup is active. popupManager
+        // must be set before the first trigger.
+        if (collision.CompareTag("user") && popupManager.activePopup == null)
+        {
+        }
+    }
+}

@@ -1,0 +1,112 @@
+using UnityEngine;
+using UnityEngine.UI;
+using static UnityEngine.ParticleSystem;
+
+/// <summary>
+/// Drives the experience slider and its trail effect, and applies level-ups.
+/// </summary>
+public class UpdateExp : MonoBehaviour
+{
+    #region Variables
+    public static UpdateExp Instance { get; private set; }
+    #region Components
+    #region StageController
+    [SerializeField]
+    private StageController stageController;
+    #endregion
+    #region PlayerStats
+    [SerializeField]
+    private PlayerStatsSO playerStats;
+    #endregion
+    #region PlayerManager
+    private PlayerManager playerManager;
+    #endregion
+    #region ExpFX
+    private GameObject expFX;
+    private GameObject expTrailFX;
+    [SerializeField]
+    private GameObject ExpPoint;
+    #endregion
+    #region Vector3
+    public Vector3 pos;
+    #endregion
+    #endregion
+    #region Slider
+    [SerializeField]
+    private Slider expSlider;
+    #endregion
+    public float currentExp;
+    public float requiredExp;
+    private float defaultValue = 0.0f;
+    #endregion
+    #region Unity Method
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    private void Start()
+    {
+        // Requires PlayerManager on the great-grandparent; a different hierarchy makes this null.
+        playerManager = transform.parent.transform.parent.transform.parent.GetComponent<PlayerManager>();
+        expSlider = GameObject.Find("ExpSlider").GetComponent<Slider>();
+        expTrailFX = GameObject.Find("ExpTrailFX");
+    }
+
+    private void Update()
+    {       
+        UpdateExpUI();
+        ExpBarFX();
+    }
+    #endregion
+    #region End Method
+    private void UpdateExpUI()
+    {
+        // currentExp is truncated to a whole number before it is shown.
+        playerStats.playerExp = (int)currentExp;
+        expSlider.value = playerStats.playerExp;
+        expSlider.maxValue = playerStats.playerExpTotal;
+        expSlider.minValue = 0;
+    }
+    /// <summary>
+    /// When the slider value is above zero, moves the trail effect to the matching point on the
+    /// bar.
+    /// </summary>
+    private void ExpBarFX()
+    {
+        float Slider = expSlider.value;
+
+        if(Slider>defaultValue)
+        {
+            expFX = expTrailFX.transform.GetChild(0).gameObject;
+            expFX.SetActive(true);
+            // The slider value is used directly as a local x offset, so 5 exp puts the point 5
+            // units along.
+            ExpPoint.transform.localPosition = new Vector2(Slider, 0);
+            pos = ExpPoint.transform.position;
+            expFX.transform.position = pos;
+            // Zeroes the slider once the effect has been placed, so the effect is moved only on a
+            // frame with a positive value.
+            expSlider.value = defaultValue;
+        }
+    }
+    #endregion
+    #region Level Up
+    public void LevelUp()
+    {
+        playerManager.InitialStats();
+        playerStats.playerLevel += 1;
+        // Stop at the last defined level so expToLevelUp is not indexed past its end.
+        if (playerStats.playerLevel >= playerManager.expToLevelUp.Length)
+        {
+            return;
+        }
+        expSlider.maxValue = playerManager.expToLevelUp[playerStats.playerLevel];
+        stageController.LevelUp(playerStats.playerLevel);
+
+        requiredExp = stageController.requiredExp;
+        // The new minimum is the running total, so the bar starts again from the earned exp.
+        expSlider.minValue = playerStats.playerExpTotal;
+    }
+    #endregion
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class Utils
+{
+    /// <summary>
+    /// File name for saved rank data.
+    /// </summary>
+    public const string FILE_NAME_RANK = "rankSave";
+    /// <summary>
+    /// Bounds of the starting rank range; Rank itself reads the start rank from PlayerPrefs
+    /// instead.
+    /// </summary>
+    public const int START_RANK_MIN = 500;
+    public const int START_RANK_MAX = 1000;
+    public static string[] NAMES;
+}
