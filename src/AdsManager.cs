@@ -142,6 +142,7 @@ public partial class AdsManager : MonoBehaviour
             MaxSdk.SetSdkKey(MaxSdkKey);
 
             Initialize();
+            MaxSdk.InitializeSdk();
         }, ConfigManager.LinkTestDevice);
     }
     
@@ -434,7 +435,7 @@ public partial class AdsManager : MonoBehaviour
 
         // Progress is saved right after the reward so it survives the app being killed while the
         // ad is still on screen.
-        DataManager.Save();
+        GameDataManager.Instance.Save();
     }
 
     private void InitializeBannerAds()
@@ -505,6 +506,7 @@ public partial class AdsManager : MonoBehaviour
 
     public void ShowMessage(string msg)
     {
+        Debug.Log(msg);
     }
 
     public bool CheckInternet()

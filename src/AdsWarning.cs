@@ -34,7 +34,7 @@ public class AdsWarning : MonoBehaviour
         if (b)
         {
             transform.gameObject.SetActive(true);
-            _tmpContent.color = GameConstant.GreenColor;
+            _tmpContent.color = GameConstants.GreenColor;
             _tmpContent.SetText("An AD will be displayed after this level and will start shortly");
             // Level loading is unblocked one second after the notice appears.
             DOVirtual.DelayedCall(1F, delegate { SceneManager.isLoadLevel = true; });
@@ -43,7 +43,7 @@ public class AdsWarning : MonoBehaviour
         }
         else
         {
-            _tmpContent.color = GameConstant.RedColor;
+            _tmpContent.color = GameConstants.RedColor;
             _tmpContent.SetText("A problem has occurred while loading this AD.\nAD will be shown at the next level");
             Show();
             // After two seconds a ready reward ad is shown instead; otherwise the level continues

@@ -7,6 +7,11 @@ public class BGChange : MonoBehaviour
     [SerializeField] private List<Sprite> sprites;
     private Image image;
 
+    void Awake()
+    {
+        image = GetComponent<Image>();
+    }
+
     void Start()
     {
         // The upper bound is exclusive, so indexes 0 to 8; the list needs at least nine sprites.

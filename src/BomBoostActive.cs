@@ -7,6 +7,8 @@ public class BomBoostActive : MonoBehaviour
 
     void Start()
     {
+        gameManager = GameManager.Instance;
+        popupManager = PopupManager.Instance;
     }
 
     void OnTriggerEnter2D(Collider2D collision)
@@ -15,6 +17,14 @@ public class BomBoostActive : MonoBehaviour
         // must be set before the first trigger.
         if (collision.CompareTag("user") && popupManager.activePopup == null)
         {
+            gameObject.SetActive(false);
+            Invoke(nameof(DelayPopup), 3f);
         }
+    }
+
+    private void DelayPopup()
+    {
+        gameManager.bomBoostText++;
+        popupManager.ActiveBomBoost();
     }
 }

@@ -8,6 +8,8 @@ public class BomBoostText : MonoBehaviour
 
     void Start()
     {
+        gameManager = GameManager.Instance;
+        TMP_Text = GetComponent<TMP_Text>();
     }
 
     void Update()
@@ -15,5 +17,6 @@ public class BomBoostText : MonoBehaviour
         // The value is read from gameManager every frame, so gameManager must be set before Update
         // first runs.
         int value = gameManager.bomBoostText;
+        TMP_Text.text = value.ToString();
     }
 }

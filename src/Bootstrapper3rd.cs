@@ -5,6 +5,25 @@ using UnityEngine;
 public static class Bootstrapper3rd
 {
     /// <summary>
+    /// Creates the managers that Execute and the ads read, on one object that lives across scenes.
+    /// </summary>
+    [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterAssembliesLoaded)]
+    public static void CreateManagers()
+    {
+        GameObject managers = new GameObject("Managers");
+        Object.DontDestroyOnLoad(managers);
+        managers.AddComponent<RemoteConfigControl>();
+        managers.AddComponent<FirebaseManager>();
+        managers.AddComponent<IAPManager>();
+        managers.AddComponent<GameDataManager>();
+        managers.AddComponent<ReviewManagerr>();
+        managers.AddComponent<AudioController>();
+        managers.AddComponent<AnalyticsNotificationManager>();
+        managers.AddComponent<FacebookManager>();
+        managers.AddComponent<AdsManager>();
+    }
+
+    /// <summary>
     /// Runs before the first scene loads, ahead of any scene object's Awake.
     /// </summary>
     [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]

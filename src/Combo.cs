@@ -30,6 +30,7 @@ public class Combo : MonoBehaviour
         defaultFillAmount = comboTimeRing.fillAmount;
         combo++;
         time = 8;
+        ChainCombo();
     }
 
     private void OnDisable()
@@ -58,6 +59,7 @@ public class Combo : MonoBehaviour
         {
             combo--;
             time = 8;
+            ChainCombo();
         }
 
         if (combo>0)

@@ -5,6 +5,12 @@ public class DinoShake : MonoBehaviour
 {
     [SerializeField] private PlayerManager playerManager;
     private SpriteRenderer spriteRenderer;
+    public static DinoShake Instance;
+
+    void Awake()
+    {
+        Instance = this;
+    }
 
     void Start()
     {

@@ -6,6 +6,7 @@ public class DoubleBuffActive : MonoBehaviour
 
     void Start()
     {
+        popupManager = PopupManager.Instance;
     }
 
     void OnTriggerEnter2D(Collider2D collision)
@@ -14,6 +15,14 @@ public class DoubleBuffActive : MonoBehaviour
         // be set before the first trigger.
         if (collision.CompareTag("user") && popupManager.activePopup == null)
         {
+            // As with the stack exp buff, the pickup hides at once and counts three seconds later.
+            gameObject.SetActive(false);
+            Invoke(nameof(DelayPopup), 3f);
         }
+    }
+
+    private void DelayPopup()
+    {
+        popupManager.ActiveDoubleBuff();
     }
 }

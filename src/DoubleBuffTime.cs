@@ -14,13 +14,29 @@ public class DoubleBuffTime : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
+        defaultValue = 3f;
+        doubleTime = defaultValue;
     }
 
     void OnDisable()
     {
+        image.fillAmount = 0f;
     }
 
+    /// <summary>
+    /// Drains the ring like StackExpTime; when the time is up double mode ends.
+    /// </summary>
     void Update()
     {
+        if (gameManager.isPause || gameManager.isPlayAnimation)
+        {
+            return;
+        }
+        doubleTime -= Time.deltaTime;
+        image.fillAmount = doubleTime / defaultValue;
+        if (doubleTime < 0f)
+        {
+            gameManager.DisableDouble();
+        }
     }
 }

@@ -8,67 +8,71 @@ public class EnemySpawner : MonoBehaviour
 {
     private IEnumerator EvSpawn1st()
     {
-        return null;
+        yield return EventSpawn1St();
+        yield return EventSpawn2nd();
+        yield return EvSpawn2nd();
     }
 
     private IEnumerator EvSpawn2nd()
     {
-        return null;
+        yield return EventSpawn3rd();
+        yield return EventSpawn4th();
+        isEventSpawn = false;
     }
 
     public IEnumerator EventSpawn1St()
     {
-        return null;
+        return EventWave(EvSpawnDown1_2);
     }
 
     public IEnumerator EventSpawn2nd()
     {
-        return null;
+        return EventWave(EvSpawnSameLevel);
     }
 
     public IEnumerator EventSpawn3rd()
     {
-        return null;
+        return EventWave(EvSpawnUp1_2);
     }
 
     public IEnumerator EventSpawn4th()
     {
-        return null;
+        return EventWave(EvSpawnUp3_4);
     }
 
     private IEnumerator DownTo5_7()
     {
-        return null;
+        return Band(DownTo_5_7_Repeat, DownTo_5_7_Rate, R_DownTo_5_7_Spawn);
     }
 
     private IEnumerator DownTo3_4()
     {
-        return null;
+        return Band(DownTo_3_4_Repeat, DownTo_3_4_Rate, R_DownTo_3_4_Spawn);
     }
 
     private IEnumerator DownTo1_2()
     {
-        return null;
+        return Band(DownTo_1_2_Repeat, DownTo_1_2_Rate, R_DownTo_1_2_Spawn);
     }
 
     private IEnumerator SameLevel()
     {
-        return null;
+        return Band(SameLevelRepeat, sameLevelRate, SameLevelSpawn);
     }
 
     private IEnumerator UpTo1_2()
     {
-        return null;
+        return Band(UpTo_1_2_Repeat, UpTo_1_2_Rate, R_UpTo_1_2_Spawn);
     }
 
     private IEnumerator UpTo3_4()
     {
-        return null;
+        return Band(UpTo_3_4_Repeat, UpTo_3_4_Rate, R_UpTo_3_4_Spawn);
     }
 
     private IEnumerator UpTo5_7()
     {
-        return null;
+        return Band(UpTo_5_7_Repeat, UpTo_5_7_Rate, R_UpTo_5_7_Spawn);
     }
 
     /// <summary>
@@ -218,10 +222,14 @@ public class EnemySpawner : MonoBehaviour
 
     private void OnEnable()
     {
+        quaternion = Quaternion.identity;
+        SpawnRepeating();
     }
 
     private void OnDisable()
     {
+        StopAllCoroutines();
+        isEventSpawn = false;
     }
 
     private void Start()
@@ -234,93 +242,187 @@ public class EnemySpawner : MonoBehaviour
 
     public void StartEventCoroutine()
     {
+        // Only one event run at a time; eventSpawn keeps its handle.
+        if (isEventSpawn)
+        {
+            return;
+        }
+        isEventSpawn = true;
+        eventSpawn = StartCoroutine(EvSpawn1st());
     }
 
     private void ShowWarningSign()
     {
+        PopupWarning.SetActive(true);
     }
 
     private void HideWarningSign()
     {
+        PopupWarning.SetActive(false);
     }
 
     private void EvSpawnDown1_2()
     {
+        BelowLevelPos();
+        SpawnEnemy(-UnityEngine.Random.Range(1, 3), belowLevelPos);
     }
 
     private void EvSpawnSameLevel()
     {
+        SameLevelPos();
+        SpawnEnemy(0, randomPosSameLevel);
     }
 
     private void EvSpawnUp1_2()
     {
+        R_UpTo_1_2_Pos();
+        SpawnEnemy(UnityEngine.Random.Range(1, 3), UpTo_1_2_Pos);
     }
 
     private void EvSpawnUp3_4()
     {
+        R_UpTo_3_4_Pos();
+        SpawnEnemy(UnityEngine.Random.Range(3, 5), UpTo_3_4_Pos);
     }
 
     public void SpawnRepeating()
     {
+        StartCoroutine(DownTo5_7());
+        StartCoroutine(DownTo3_4());
+        StartCoroutine(DownTo1_2());
+        StartCoroutine(SameLevel());
+        StartCoroutine(UpTo1_2());
+        StartCoroutine(UpTo3_4());
+        StartCoroutine(UpTo5_7());
     }
 
     private void BelowLevelPos()
     {
+        belowLevelPos = RandomSpawnPoint();
     }
 
     private void R_DownTo_5_7_Pos()
     {
+        DownTo_5_7_Pos = RandomSpawnPoint();
     }
 
     private void R_DownTo_5_7_Spawn()
     {
+        R_DownTo_5_7_Pos();
+        SpawnEnemy(-UnityEngine.Random.Range(5, 8), DownTo_5_7_Pos);
     }
 
     private void R_DownTo_3_4_Pos()
     {
+        DownTo_3_4_Pos = RandomSpawnPoint();
     }
 
     private void R_DownTo_3_4_Spawn()
     {
+        R_DownTo_3_4_Pos();
+        SpawnEnemy(-UnityEngine.Random.Range(3, 5), DownTo_3_4_Pos);
     }
 
     private void R_DownTo_1_2_Pos()
     {
+        DownTo_1_2_Pos = RandomSpawnPoint();
     }
 
     private void R_DownTo_1_2_Spawn()
     {
+        R_DownTo_1_2_Pos();
+        SpawnEnemy(-UnityEngine.Random.Range(1, 3), DownTo_1_2_Pos);
     }
 
     private void SameLevelPos()
     {
+        randomPosSameLevel = RandomSpawnPoint();
     }
 
     private void SameLevelSpawn()
     {
+        SameLevelPos();
+        SpawnEnemy(0, randomPosSameLevel);
     }
 
     private void R_UpTo_1_2_Pos()
     {
+        UpTo_1_2_Pos = RandomSpawnPoint();
     }
 
     private void R_UpTo_1_2_Spawn()
     {
+        R_UpTo_1_2_Pos();
+        SpawnEnemy(UnityEngine.Random.Range(1, 3), UpTo_1_2_Pos);
     }
 
     private void R_UpTo_3_4_Pos()
     {
+        UpTo_3_4_Pos = RandomSpawnPoint();
     }
 
     private void R_UpTo_3_4_Spawn()
     {
+        R_UpTo_3_4_Pos();
+        SpawnEnemy(UnityEngine.Random.Range(3, 5), UpTo_3_4_Pos);
     }
 
     private void R_UpTO_5_7_Pos()
     {
+        GreaterThan5_Pos = RandomSpawnPoint();
     }
 
     private void R_UpTo_5_7_Spawn()
     {
+        R_UpTO_5_7_Pos();
+        SpawnEnemy(UnityEngine.Random.Range(5, 8), GreaterThan5_Pos);
+    }
+
+    /// <summary>
+    /// One level band: every repeat time its rate is rolled, and a hit spawns the band's enemy.
+    /// </summary>
+    private IEnumerator Band(float repeat, float rate, Action spawn)
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(repeat);
+            randomChange = UnityEngine.Random.value;
+            if (randomChange < rate)
+            {
+                spawn();
+            }
+        }
+    }
+
+    /// <summary>
+    /// An event wave: the warning sign shows for two seconds, the wave spawns, the sign hides.
+    /// </summary>
+    private IEnumerator EventWave(Action spawn)
+    {
+        ShowWarningSign();
+        yield return new WaitForSeconds(2f);
+        spawn();
+        HideWarningSign();
+    }
+
+    private Vector2 RandomSpawnPoint()
+    {
+        return listSpawnPoint[UnityEngine.Random.Range(0, listSpawnPoint.Length)].transform.position;
+    }
+
+    /// <summary>
+    /// The enemy prefabs are ordered by level, so the player's level moved by the band's offset
+    /// picks the prefab; offsets that leave the list spawn nothing.
+    /// </summary>
+    private void SpawnEnemy(int levelOffset, Vector2 position)
+    {
+        randomLevel = playerStats.playerLevel + levelOffset;
+        totalLevel = enemyPrefabs.Count;
+        if (randomLevel < 0 || randomLevel >= totalLevel)
+        {
+            return;
+        }
+        randomObj = enemyPrefabs[randomLevel];
+        Instantiate(randomObj, position, quaternion);
     }
 }

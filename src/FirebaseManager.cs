@@ -33,6 +33,11 @@ public class FirebaseManager : MonoBehaviour
         yield return null;
     }
 
+    public void Init()
+    {
+        FirebaseApp.CheckAndFixDependenciesAsync().ContinueWith(OnInitFinish);
+    }
+
     /// <summary>
     /// Marks Firebase ready, logs the seconds since Start, tags the user as "IAP" or "Non-IAP",
     /// then notifies listeners.

@@ -8,4 +8,9 @@ public class GetEnemyStats : MonoBehaviour
     [SerializeField]
     private EnemyStatsSO stats;
     public EnemyStatsSO EnemyStats => stats;
+
+    public void MyValue(EnemyStatsSO value)
+    {
+        stats = value;
+    }
 }

@@ -5,8 +5,30 @@ public class HealthBarShake : MonoBehaviour
 {
     [SerializeField] private PlayerManager playerManager;
     [SerializeField] private SpriteRenderer spriteRenderer;
+    public static HealthBarShake Instance;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
     void Start()
     {
+    }
+
+    /// <summary>
+    /// Shows the bar value as the fill's x scale, then shakes the bar.
+    /// </summary>
+    public void Shake(float value)
+    {
+        spriteRenderer.transform.localScale = new Vector3(value, 1f, 1f);
+        ShakeHealthBarRot();
+        ShakeHealthBarPos();
+    }
+
+    public void Restart()
+    {
+        spriteRenderer.transform.localScale = new Vector3(0f, 1f, 1f);
     }
 
     public void ShakeHealthBarRot()

@@ -13,6 +13,11 @@ public class IconPlayerChange : MonoBehaviour
     [SerializeField] private SpriteRenderer imageLeft;
     [SerializeField] private SpriteRenderer imageRight;
 
+    void Awake()
+    {
+        Instance = this;
+    }
+
     void Start()
     {
         gameManager = GameManager.Instance;
@@ -58,13 +63,27 @@ public class IconPlayerChange : MonoBehaviour
         }
     }
     /// <summary>
+    /// The skin animator's bool for the icon of the current level pair.
+    /// </summary>
+    public string AnimNameCurrentIcon()
+    {
+        return "Icon" + (playerStats.playerLevel / 2);
+    }
+
+    public void Restart()
+    {
+        transform.localScale = Vector3.one;
+        ChangeImage(playerStats.playerLevel);
+    }
+
+    /// <summary>
     /// Reads the level from playerStats, not GameManager.
     /// </summary>
     public void ChangeImageBreakthrough()
     {
         // Each call at levels 2, 4, 6 or 8 multiplies the scale by 1.2 again, so calling twice at
         // one level gives 1.44.
-        switch (playerStats.Level)
+        switch (playerStats.playerLevel)
         {
             case Constants.PlayerLevel0:
             case Constants.PlayerLevel1:

@@ -14,19 +14,24 @@ public class ItemController : MonoBehaviour
     Vector2 randomPos;
     Vector3 scale1;
     Vector3 scale2;
-    float spawnTimeStart;
-    float spawnTimeRepeat;
+    [SerializeField] float spawnTimeStart;
+    [SerializeField] float spawnTimeRepeat;
     Quaternion quaternion;
 
     public void Spawn()
     {
+        InvokeRepeating(nameof(SpawnObj), spawnTimeStart, spawnTimeRepeat);
     }
 
     void RandomPos()
     {
+        randomPos = listSpawnPoint[Random.Range(0, listSpawnPoint.Length)].transform.position;
     }
 
     void SpawnObj()
     {
+        RandomPos();
+        randomObj = itemPrefabs[Random.Range(0, itemPrefabs.Count)];
+        Instantiate(randomObj, randomPos, quaternion);
     }
 }

@@ -152,7 +152,7 @@ public class ItemMovement : MonoBehaviour
     private void FixedUpdate()
     {
         // Levels with no case keep the last speed set, which is 1.5 until a listed level is seen.
-        switch (playerStatsSO.Level)
+        switch (playerStatsSO.playerLevel)
         {
             case Constants.PlayerLevel0:
                 moveSpeed = 1.5f;

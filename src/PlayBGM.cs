@@ -51,6 +51,11 @@ public class PlayBGM : MonoBehaviour
     }
     #endregion
     #region Unity Method
+    private void Awake()
+    {
+        previousArray = new int[audioClipArray.Length];
+    }
+
     /// <summary>
     /// When the current clip stops, the history is cleared and a new clip starts.
     /// </summary>

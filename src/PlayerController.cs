@@ -39,4 +39,9 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void Moving() => playerAnim.SetBool("FObj_IdleFrontToRun", true);
     public void Standing() => playerAnim.SetBool("FObj_IdleFrontToRun", false);
+
+    /// <summary>
+    /// Once the stage is finished the player stops running.
+    /// </summary>
+    public void AfterFinish() => Standing();
 }

@@ -49,7 +49,7 @@ public partial class PlayerManager : MonoBehaviour
 		this.dinoShake = DinoShake.Instance;
 		this.updateExp = UpdateExp.Instance;
 		this.stageController = StageController.Instance;
-		this.playerController = PlayerController.Instance;
+		this.playerController = PlayerController.instance;
 		this.playerSpawn = PlayerSpawn.Instance;
 		this.gameManager = GameManager.Instance;
 		this.iconChange = IconPlayerChange.Instance;
@@ -157,6 +157,7 @@ public partial class PlayerManager : MonoBehaviour
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
 		this.StackExpBuff(collision);
+		this.ColliderBehaviour(collision);
 		// FinishPoint completes the stage only when a level-up is pending or choose mode is on.
 		bool flag = collision.CompareTag("FinishPoint") && this.isLevelUp;
 		if (flag)
@@ -206,23 +207,23 @@ public partial class PlayerManager : MonoBehaviour
 
 	private void CheckGetDamage(GetEnemyStats increase)
 	{
-		this.stackExpTemp = increase.enemy.bonusExp;
-		this.tempLevel = this.playerStats.CurrentLevel;
-		LoseStackExpScript loseStackExpScript = new LoseStackExpScript(TempPlayerStats.Instance.GetTempBaseExp(), this.playerStats.reduce, this.playerStats.stackExp, increase.enemy.exp, this.isCombo);
+		this.stackExpTemp = increase.EnemyStats.bonusExp;
+		this.tempLevel = this.playerStats.currentPlayerLevel;
+		LoseStackExpScript loseStackExpScript = new LoseStackExpScript(TempPlayerStats.Instance.GetTempBaseExp(), this.playerStats.reduce, this.playerStats.stackExp, increase.EnemyStats.exp, this.isCombo);
 		loseStackExpScript.sumExp(loseStackExpScript.getNewExp());
 		this.isCombo = false;
 		// A hit converts into exp when the player is not in its damage state, or always when the
 		// enemy is Suiko.
-		bool flag = !this.isGetDamage || increase.enemy.isSuiko;
+		bool flag = !this.isGetDamage || increase.EnemyStats.isSuiko;
 		if (flag)
 		{
 			this.playerStats.baseExp = loseStackExpScript.GetTempBaseExp();
-			this.playerStats.exp = this.playerStats.exp + increase.enemy.exp;
-			UpdateExp.Instance.CalculateLevel(this.playerStats.CurrentLevel, this.playerStats.exp);
-			this.hp = this.playerStats.MaxHp;
+			this.playerStats.playerExp = this.playerStats.playerExp + increase.EnemyStats.exp;
+			UpdateExp.Instance.CalculateLevel(this.playerStats.currentPlayerLevel, this.playerStats.playerExp);
+			this.hp = this.playerStats.health;
 			// PlusExp runs only when no level was gained; on a level-up, only the bite sound plays
 			// here and the level-up path comes through OnLevelUp.
-			bool flag2 = this.tempLevel >= this.playerStats.CurrentLevel;
+			bool flag2 = this.tempLevel >= this.playerStats.currentPlayerLevel;
 			if (flag2)
 			{
 				this.PlusExp(increase);
@@ -253,7 +254,7 @@ public partial class PlayerManager : MonoBehaviour
 
 	private void EndIframe()
 	{
-		this.hp = this.playerStats.MaxHp;
+		this.hp = this.playerStats.health;
 		// Invoke works by method name, so renaming SetBool breaks this silently; isGetDamage
 		// clears 1 second after hp is restored.
 		base.Invoke("SetBool", 1f);
@@ -271,7 +272,7 @@ public partial class PlayerManager : MonoBehaviour
 
 	private void CheckLevelUp()
 	{
-		this.isLevelUp = (this.playerStats.CurrentLevel > this.tempLevel);
+		this.isLevelUp = (this.playerStats.currentPlayerLevel > this.tempLevel);
 		this.isDoShake = false;
 	}
 
@@ -280,12 +281,12 @@ public partial class PlayerManager : MonoBehaviour
 		this.isDoShake = false;
 		this.isPlayFX = true;
 		this.PlayBiteSound();
-		this.updateExp.CalculateLevel(this.playerStats.CurrentLevel, this.playerStats.exp);
+		this.updateExp.CalculateLevel(this.playerStats.currentPlayerLevel, this.playerStats.playerExp);
 		this.playerStats.DefaultValue(this.defaultValue);
 		// The accumulated stack is added onto baseExp after DefaultValue resets the stats.
 		this.playerStats.baseExp += this.playerStats.stackExp;
-		increase.enemy.bonusExp = this.stackExpTemp;
-		increase.MyValue(increase.enemy);
+		increase.EnemyStats.bonusExp = this.stackExpTemp;
+		increase.MyValue(increase.EnemyStats);
 		this.EndIframe();
 		this.StackExpActive();
 		// This stops every coroutine on this component, including the StackExpCalculator that
@@ -341,10 +342,10 @@ public partial class PlayerManager : MonoBehaviour
 		if (flag2)
 		{
 			this.playerStats.baseExp = this.playerStats.baseExp;
-			this.playerStats.reduce = this.playerStats.exp * 5 / 100;
+			this.playerStats.reduce = this.playerStats.playerExp * 5 / 100;
 			this.playerStats.playerState = PlayerState.HaveStackExp;
 			this.playerStats.HasExpStackValue();
-			base.StartCoroutine(this.StackExpCalculator());
+			this.stackExpCalculator = base.StartCoroutine(this.StackExpCalculator());
 			this.isStackActive = true;
 		}
 	}
@@ -386,9 +387,11 @@ public partial class PlayerManager : MonoBehaviour
 		this.playerStats.HasExpStackValue();
 		this.hud.BarAnimation();
 		this.hud.StackExpSetActive();
-		// StopCoroutine with a fresh enumerator does not stop the running instance, so a running
-		// calculator ends only through its own loop exit.
-		base.StopCoroutine(this.StackExpCalculator());
+		// The running calculator is stopped through the handle that StackExpActive kept.
+		if (this.stackExpCalculator != null)
+		{
+			base.StopCoroutine(this.stackExpCalculator);
+		}
 		this.isStackActive = false;
 	}
 

@@ -20,8 +20,9 @@ public class Rank : MonoBehaviour
 
     private void Awake()
     {
-        // Stored start rank, or 0 when the key has never been written.
-        int offsetRank = UnityEngine.PlayerPrefs.GetInt("startRank", 0);
+        // Stored start rank, or a random one in the start range when the key has never been
+        // written.
+        int offsetRank = UnityEngine.PlayerPrefs.GetInt("startRank", Random.Range(Utils.START_RANK_MIN, Utils.START_RANK_MAX));
         // Rows are built only when the button is clicked, not on Awake, and each click adds
         // another full set.
         btnNext.onClick.AddListener(() =>
@@ -35,9 +36,6 @@ public class Rank : MonoBehaviour
 
                 newItem.GetComponent<RankItemOther>().SetName(Utils.NAMES[offsetRank - (i + 1)]);
                 newItem.GetComponent<RankItemOther>().SetFlat(flats[Random.Range(0, flats.Length)]);
-                // offsetRank is captured by the closure, so this increment carries over into the
-                // rows below and into later clicks.
-                offsetRank++;
             }
 
             for (int i = 0; i < numberOfItemBelow; i++)

@@ -16,6 +16,7 @@ public class ResumePopup : MonoBehaviour
     #region Unity Methods
     private void OnEnable()
     {
+        popupManager = PopupManager.Instance;
         StartCoroutine(ChangeText());
     }
 

@@ -10,6 +10,11 @@ public class StageController : MonoBehaviour
     private List<StageLevelSO> stageLevels;
     public int currentStage;
     public int requiredExp;
+    public float minX;
+    public float maxX;
+    public float minZ;
+    public float maxZ;
+    public bool isFinish;
     #endregion
     #region Unity Method
     private void Awake()
@@ -25,6 +30,11 @@ public class StageController : MonoBehaviour
     public void LevelUp(int level)
     {
         requiredExp = stageLevels[level].RequiredExp;
+    }
+
+    public void SetIsWhichStageEqualsFinish()
+    {
+        isFinish = true;
     }
     #endregion
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using static UnityEngine.ParticleSystem;
@@ -9,6 +11,8 @@ public class UpdateExp : MonoBehaviour
 {
     #region Variables
     public static UpdateExp Instance { get; private set; }
+    public static event Action OnLevelUp;
+    public static event Action OnIframe;
     #region Components
     #region StageController
     [SerializeField]
@@ -38,6 +42,8 @@ public class UpdateExp : MonoBehaviour
     public float currentExp;
     public float requiredExp;
     private float defaultValue = 0.0f;
+    [SerializeField]
+    private float iframeTime = 1.5f;
     #endregion
     #region Unity Method
     private void Awake()
@@ -92,6 +98,44 @@ public class UpdateExp : MonoBehaviour
     }
     #endregion
     #region Level Up
+    /// <summary>
+    /// Takes the exp from the stats and the requirement of the current level from the stage.
+    /// </summary>
+    public void UpdateState()
+    {
+        currentExp = playerStats.playerExp;
+        stageController.LevelUp(playerStats.playerLevel);
+        requiredExp = stageController.requiredExp;
+    }
+
+    /// <summary>
+    /// Reaching the stage's required exp raises the current level; OnLevelUp then starts the
+    /// level-up, which applies it through DelayLevelUp.
+    /// </summary>
+    public void CalculateLevel(int level, int exp)
+    {
+        currentExp = exp;
+        if (exp >= requiredExp)
+        {
+            playerStats.currentPlayerLevel = level + 1;
+            OnLevelUp?.Invoke();
+        }
+    }
+
+    /// <summary>
+    /// The invulnerable frames after a hit; OnIframe ends them.
+    /// </summary>
+    public IEnumerator GetIframe()
+    {
+        yield return HelperFunctions.GetWaitForSeconds(iframeTime);
+        OnIframe?.Invoke();
+    }
+
+    public void DelayLevelUp()
+    {
+        LevelUp();
+    }
+
     public void LevelUp()
     {
         playerManager.InitialStats();

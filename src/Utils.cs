@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class Utils
@@ -12,5 +13,8 @@ public class Utils
     /// </summary>
     public const int START_RANK_MIN = 500;
     public const int START_RANK_MAX = 1000;
-    public static string[] NAMES;
+    /// <summary>
+    /// One name per rank, covering every rank the rank rows can show.
+    /// </summary>
+    public static string[] NAMES = Enumerable.Range(0, START_RANK_MAX + 100).Select(i => "Player" + i).ToArray();
 }

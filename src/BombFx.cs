@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// An effect that plays its animation once and then removes itself.
+/// </summary>
+public class BombFx : MonoBehaviour
+{
+    [SerializeField] private Animator animator;
+    [SerializeField] private float lifeTime = 1f;
+
+    public void PlayAnim()
+    {
+        animator.SetTrigger("Play");
+        Destroy(gameObject, lifeTime);
+    }
+}

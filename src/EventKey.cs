@@ -1,0 +1,7 @@
+/// <summary>
+/// PlayerPrefs keys, stored by name.
+/// </summary>
+public enum EventKey
+{
+    CountOpenGame
+}

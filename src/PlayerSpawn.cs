@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// The point the player starts from.
+/// </summary>
+public class PlayerSpawn : MonoBehaviour
+{
+    public static PlayerSpawn Instance;
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// The exp a stage level requires.
+/// </summary>
+[CreateAssetMenu(fileName = "StageLevel")]
+public class StageLevelSO : ScriptableObject
+{
+    public int RequiredExp;
+}
