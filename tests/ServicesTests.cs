@@ -138,7 +138,14 @@ public class ServicesTests : GameTest
         Assert.True(PlayerPrefs.HasKey("WatchTutorial_on_off"));
         Assert.True(AdsMaxManager.IsRewardAdReady());
 
+        // Closed before the reward: nothing is granted, and the next ad loads.
+        MaxSdk.ClosedEarly = true;
+        AdsManager.Instance.ShowRewarded(() => rewards++);
+        Assert.Equal(1, rewards);
+        Assert.True(AdsMaxManager.IsRewardAdReady());
+
         MaxSdk.NoFill = true;
+        MaxSdk.ClosedEarly = false;
         AdsManager.Instance.ShowRewarded(() => rewards++);
         AdsManager.Instance.ShowRewarded(() => rewards++);
         Assert.True(Logged("Ads not ready!"));

@@ -14,6 +14,8 @@ public class MaxSdkBase
 public class MaxSdk : MaxSdkBase
 {
     public static bool NoFill;
+    // Set by the host: the player closes rewarded ads before the reward.
+    public static bool ClosedEarly;
     static bool initialized, consent, ageRestricted;
     static string sdkKey;
 
@@ -34,7 +36,7 @@ public class MaxSdk : MaxSdkBase
     public static void ShowInterstitial(string id) => C.Interstitial.Show(id, "INTER");
     public static void LoadRewardedAd(string id) => C.Rewarded.Load(id, "REWARDED");
     public static bool IsRewardedAdReady(string id) => C.Rewarded.IsReady(id);
-    public static void ShowRewardedAd(string id) => C.Rewarded.Show(id, "REWARDED", C.Rewarded.GiveReward);
+    public static void ShowRewardedAd(string id) => C.Rewarded.Show(id, "REWARDED", ClosedEarly ? null : C.Rewarded.GiveReward);
     public static void LoadAppOpenAd(string id) => C.AppOpen.Load(id, "APPOPEN");
     public static bool IsAppOpenAdReady(string id) => C.AppOpen.IsReady(id);
     public static void ShowAppOpenAd(string id) => C.AppOpen.Show(id, "APPOPEN");
@@ -50,7 +52,7 @@ public class MaxSdk : MaxSdkBase
 
     public static void Reset()
     {
-        NoFill = initialized = consent = ageRestricted = false;
+        NoFill = ClosedEarly = initialized = consent = ageRestricted = false;
         sdkKey = null;
         C.Reset();
     }
