@@ -8,8 +8,8 @@ public class Utils
     /// </summary>
     public const string FILE_NAME_RANK = "rankSave";
     /// <summary>
-    /// Bounds of the starting rank range; Rank itself reads the start rank from PlayerPrefs
-    /// instead.
+    /// Bounds of the starting rank range; Rank starts inside it while no start rank is stored in
+    /// PlayerPrefs.
     /// </summary>
     public const int START_RANK_MIN = 500;
     public const int START_RANK_MAX = 1000;
