@@ -263,26 +263,22 @@ public class EnemySpawner : MonoBehaviour
 
     private void EvSpawnDown1_2()
     {
-        BelowLevelPos();
-        SpawnEnemy(-UnityEngine.Random.Range(1, 3), belowLevelPos);
+        R_DownTo_1_2_Spawn();
     }
 
     private void EvSpawnSameLevel()
     {
-        SameLevelPos();
-        SpawnEnemy(0, randomPosSameLevel);
+        SameLevelSpawn();
     }
 
     private void EvSpawnUp1_2()
     {
-        R_UpTo_1_2_Pos();
-        SpawnEnemy(UnityEngine.Random.Range(1, 3), UpTo_1_2_Pos);
+        R_UpTo_1_2_Spawn();
     }
 
     private void EvSpawnUp3_4()
     {
-        R_UpTo_3_4_Pos();
-        SpawnEnemy(UnityEngine.Random.Range(3, 5), UpTo_3_4_Pos);
+        R_UpTo_3_4_Spawn();
     }
 
     public void SpawnRepeating()
@@ -298,7 +294,6 @@ public class EnemySpawner : MonoBehaviour
 
     private void BelowLevelPos()
     {
-        belowLevelPos = RandomSpawnPoint();
     }
 
     private void R_DownTo_5_7_Pos()
