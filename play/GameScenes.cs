@@ -188,9 +188,10 @@ public static class GameScenes
         Add<PlayerController>(player, "GetPlayerStats", player.GetComponent<GetPlayerStats>(), "playerAnim", player.AddComponent<Animator>(),
             "p_Health_2", Obj("Health2", player), "p_Health_3", Obj("Health3", player));
         Add<StackExpActive>(player);
-        Add<PlayerManager>(player, "playerStats", stats, "hud", hud.GetComponent<HUD>(), "cameraController", camera.GetComponent<CameraController>(),
+        PlayerManager playerManager = Add<PlayerManager>(player, "playerStats", stats, "hud", hud.GetComponent<HUD>(), "cameraController", camera.GetComponent<CameraController>(),
             "animSkin", player.GetComponent<Animator>(), "dinoManagerOBJ", dinoScript, "expToLevelUp", expToLevelUp, "isPlaying", true,
             "popupPauseTime", Obj("PausePopup", ui, active: false), "clockPauseTimeFX", Obj("ClockFX", ui, active: false));
+        Add<Button>(Obj("PauseTimeButton", hud)).onClick.AddListener(playerManager.StartPauseTimeCountdown);
 
         EngineHost.SetField(gameManager, "menu", Obj("MenuPanel", ui, active: false));
         EngineHost.SetField(gameManager, "hud", hud);

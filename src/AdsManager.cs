@@ -203,6 +203,7 @@ public partial class AdsManager : MonoBehaviour
         MaxSdkCallbacks.AppOpen.OnAdHiddenEvent += (adUnitId, adInfo) =>
         {
             _isCanShowAOAWhenBackToGame = true;
+            MaxSdk.LoadAppOpenAd(AppOpenAdUnitID);
         };
         MaxSdk.LoadAppOpenAd(AppOpenAdUnitID);
     }

@@ -29,8 +29,8 @@ public static class ConfigManager
     }
 
     /// <summary>
-    /// Calls back once the remote config fetch has ended, with its success; a failed fetch calls
-    /// back too.
+    /// Calls back once the fetched values are active (RemoteConfigControl.OnFetchDone), with
+    /// success; a failed fetch calls back too.
     /// </summary>
     public static void InitConfig(Action<bool> onDone, string linkTestDevice)
     {
@@ -40,7 +40,9 @@ public static class ConfigManager
 
     private static IEnumerator WaitForFetch(Action<bool> onDone)
     {
-        yield return new WaitUntil(() => FirebaseRemoteConfig.DefaultInstance.Info.LastFetchStatus != LastFetchStatus.Pending);
-        onDone?.Invoke(FirebaseRemoteConfig.DefaultInstance.Info.LastFetchStatus == LastFetchStatus.Success);
+        bool isFetchDone = false;
+        RemoteConfigControl.OnFetchDone += () => isFetchDone = true;
+        yield return new WaitUntil(() => isFetchDone || FirebaseRemoteConfig.DefaultInstance.Info.LastFetchStatus == LastFetchStatus.Failure);
+        onDone?.Invoke(isFetchDone);
     }
 }

@@ -18,6 +18,11 @@ public class ItemController : MonoBehaviour
     [SerializeField] float spawnTimeRepeat;
     Quaternion quaternion;
 
+    void Start()
+    {
+        Spawn();
+    }
+
     public void Spawn()
     {
         InvokeRepeating(nameof(SpawnObj), spawnTimeStart, spawnTimeRepeat);

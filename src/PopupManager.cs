@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Shows and hides the game scene's popups; activePopup is the one shown last.
+/// Shows and hides the game scene's popups; activePopup is the popup that stops play shown last.
+/// The buff indicators show without taking it, so pickups go on while they show.
 /// </summary>
 public class PopupManager : MonoBehaviour
 {
@@ -57,15 +58,15 @@ public class PopupManager : MonoBehaviour
     public void LeaderboardShow() => Show(popupLeaderboard);
     public void ActivePopupOut() => Show(popupOut);
     public void ActiveReviveOut() => Show(popupReviveOut);
-    public void ActiveStackExpBuff() => Show(popupStackExpBuff);
+    public void ActiveStackExpBuff() => popupStackExpBuff.SetActive(true);
     public void ActiveStackExpOut() => Hide(popupStackExpBuff);
     public void ActiveDoubleBuff()
     {
         GameManager.Instance.isDouble = true;
-        Show(popupDoubleBuff);
+        popupDoubleBuff.SetActive(true);
     }
     public void ActiveDoubleBuffOut() => Hide(popupDoubleBuff);
-    public void ActiveBomBoost() => Show(popupBomBoost);
+    public void ActiveBomBoost() => popupBomBoost.SetActive(true);
     public void ActivePopupGameOver() => Show(popupGameOver);
 
     /// <summary>

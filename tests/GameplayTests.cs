@@ -142,7 +142,7 @@ public class GameplayTests : GameTest
     public void PauseTimeCountdownSlowsTimeForThreeCountedSeconds()
     {
         PlayStill();
-        Player.StartPauseTimeCountdown();
+        Find<UnityEngine.UI.Button>("Canvas/HUD/PauseTimeButton").onClick.Invoke();
         Assert.Equal(0.3f, Time.timeScale);
         EngineHost.Run(9.8f);
         Assert.Equal(0.3f, Time.timeScale);
@@ -284,14 +284,17 @@ public class GameplayTests : GameTest
         EngineHost.SetField(items, "itemPrefabs", new List<GameObject> { prefabs.Last() });
         GameManager.Instance.CheckpointExpTreeCount = 3;
         Stats.playerLevel = 1;
-        items.Spawn();
-        EngineHost.Run(1.05f);
+        EngineHost.Run(0.95f);
+        Assert.Null(GameObject.Find("CheckpointExpTree(Clone)"));
+        EngineHost.Run(0.1f);
         GameObject item = GameObject.Find("CheckpointExpTree(Clone)");
         Assert.Equal(Vector3.one, item.transform.localScale);
         EngineHost.Run(2.5f);
         Assert.NotEqual(1f, item.transform.localScale.x);
         Assert.Equal(new Vector2(11f, 11f), EngineHost.GetField<Vector2>(item.GetComponent<ItemMovement>(), "movePos"));
         EngineHost.Run(8f);
+        // One every spawnTimeRepeat: at 1, 6 and 11 s.
+        Assert.Equal(3, Object.FindObjectsOfType<ItemMovement>().Length);
         Vector2 target = EngineHost.GetField<Vector2>(item.GetComponent<ItemMovement>(), "movePos");
         Assert.InRange(target.x, Constants.RandomPointX1, Constants.RandomPointX2);
         Assert.InRange(target.y, Constants.RandomPointY1, Constants.RandomPointY2);
@@ -346,6 +349,15 @@ public class GameplayTests : GameTest
         EngineHost.Run(3.2f);
         Assert.Equal(1, GameManager.Instance.bomBoostText);
         Assert.Equal("1", Popup("popupBomBoost").GetComponent<TMPro.TMP_Text>().text);
+
+        // The counter that shows doesn't block later pickups; a popup that stops play does.
+        ItemAtPlayer("DoubleItem");
+        EngineHost.Run(3.2f);
+        Assert.True(GameManager.Instance.isDouble);
+        PopupManager.Instance.ActivePopupContinue();
+        GameObject refused = ItemAtPlayer("BomBoostItem");
+        EngineHost.Step();
+        Assert.True(refused.activeSelf);
     }
 
     [Fact]

@@ -175,11 +175,19 @@ public class ScreenTests : GameTest
         Boot();
         EngineHost.Step();
         PickerWheel wheel = Object.FindObjectOfType<PickerWheel>();
-        Find<Button>("PickerWheel/Spin").onClick.Invoke();
-        Assert.True(wheel.IsSpinning);
-        EngineHost.Run(4.1f);
-        Assert.False(wheel.IsSpinning);
-        Assert.Equal(-(1080f + wheel.SelectedIndex * 45f), Find<Transform>("PickerWheel/WheelCircle").eulerAngles.z, 2);
+        float before = 0f;
+        // A second click turns on from where the first stopped, in the same direction.
+        for (int spin = 0; spin < 2; spin++)
+        {
+            Find<Button>("PickerWheel/Spin").onClick.Invoke();
+            Assert.True(wheel.IsSpinning);
+            EngineHost.Run(4.1f);
+            Assert.False(wheel.IsSpinning);
+            float z = Find<Transform>("PickerWheel/WheelCircle").eulerAngles.z;
+            Assert.True(before - z > 360f);
+            Assert.Equal(wheel.SelectedIndex * 45f, Mathf.Repeat(-z, 360f), 2);
+            before = z;
+        }
     }
 
     [Fact]

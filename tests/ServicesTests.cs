@@ -12,11 +12,12 @@ using Xunit;
 /// </summary>
 public class ServicesTests : GameTest
 {
-    private const string AppOpenUnit = "YOUR_APP_OPEN_AD_UNIT_ID";
+    private static int AppOpenShows() => Events("Ad_v5").Count(e => "APPOPEN".Equals(e.Parameters["ad_format"]));
 
     [Fact]
     public void BootStartsServicesTapsSoundAfterTheFirstAndShowsTheOpeningAds()
     {
+        RemoteConfigServer.Values["IsEUUser"] = "true";
         Boot();
         AudioSource audio = AudioController.Instance.GetComponent<AudioSource>();
         LeanTouch.SimulateTap();
@@ -25,6 +26,9 @@ public class ServicesTests : GameTest
         Assert.Equal("sound_sfx_selection", audio.oneShots.Single().name);
 
         RunUntil(() => GameplayController._IsLoadAdsSuccess && FirebaseManager.Instance.isInitialized);
+        // The ads start on the fetched values.
+        Assert.True(Logged("consent=True ageRestricted=False"));
+        EngineHost.Step();
         Assert.True(FB.IsInitialized);
         Assert.Equal(0, PlayerPrefs.GetInt("WatchTutorial_on_off"));
         Assert.True(AdsMaxManager.isShowOpenAd);
@@ -87,6 +91,7 @@ public class ServicesTests : GameTest
         bool done = false;
         GameSignal.ON_RESUME_GAME_PLAY.Dispatched += () => resumed++;
         AdsManager.Instance.ShowInterstitial(() => done = true, "test");
+        EngineHost.Step();
         Assert.True(done);
         Assert.Equal(1, resumed);
         Assert.Single(Events("ad_opportunity"));
@@ -107,6 +112,7 @@ public class ServicesTests : GameTest
         StartAds();
         MaxSdk.NoFill = true;
         AdsManager.Instance.ShowInterstitial(null, "test");
+        EngineHost.Step();
         float[] retries = { 2, 4, 8, 16, 32, 64, 64 };
         float now = 0, due = 0;
         Assert.Single(Events("ad_load_fail"));
@@ -134,6 +140,7 @@ public class ServicesTests : GameTest
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         PlayerPrefs.DeleteKey("WatchTutorial_on_off");
         AdsManager.Instance.ShowRewarded(() => rewards++);
+        EngineHost.Step();
         Assert.Equal(1, rewards);
         Assert.True(PlayerPrefs.HasKey("WatchTutorial_on_off"));
         Assert.True(AdsMaxManager.IsRewardAdReady());
@@ -141,12 +148,14 @@ public class ServicesTests : GameTest
         // Closed before the reward: nothing is granted, and the next ad loads.
         MaxSdk.ClosedEarly = true;
         AdsManager.Instance.ShowRewarded(() => rewards++);
+        EngineHost.Step();
         Assert.Equal(1, rewards);
         Assert.True(AdsMaxManager.IsRewardAdReady());
 
         MaxSdk.NoFill = true;
         MaxSdk.ClosedEarly = false;
         AdsManager.Instance.ShowRewarded(() => rewards++);
+        EngineHost.Step();
         AdsManager.Instance.ShowRewarded(() => rewards++);
         Assert.True(Logged("Ads not ready!"));
         Assert.Equal(2, rewards);
@@ -176,19 +185,28 @@ public class ServicesTests : GameTest
     [Fact]
     public void AppOpenAdShowsOnReturnOnlyAfterALongEnoughAbsence()
     {
-        StartAds();
-        MaxSdk.LoadAppOpenAd(AppOpenUnit);
+        Boot();
+        RunUntil(() => GameplayController._IsLoadAdsSuccess);
+        EngineHost.Step();
+        // The boot's app-open ad has closed, and the game has loaded the next one.
+        Assert.Equal(1, AppOpenShows());
+        Assert.True(AdsManager.Instance.IsCanShowAOA());
         EngineHost.ApplicationPause(true);
         EngineHost.ApplicationPause(false);
-        Assert.Empty(Events("ad_hidden_v5_openads"));
+
+        // Away long enough, but within 2 s after an interstitial closed.
+        AdsManager.Instance.ShowInterstitial(null, "test");
+        EngineHost.Step();
+        EngineHost.ApplicationPause(true);
+        Thread.Sleep(1900);
+        EngineHost.ApplicationPause(false);
+        Assert.Equal(1, AppOpenShows());
 
         EngineHost.ApplicationPause(true);
-        Thread.Sleep(2100);
+        Thread.Sleep(1900);
         EngineHost.ApplicationPause(false);
-        Assert.Single(Events("ad_hidden_v5_openads"));
-        Assert.False(AdsManager.Instance.IsCanShowAOA());
-
-        MaxSdk.LoadAppOpenAd(AppOpenUnit);
+        Assert.Equal(2, AppOpenShows());
+        EngineHost.Step();
         AdsManager.Instance.ShowAppOpen();
         Assert.Single(Events("ad_opportunity_v5_openads"));
     }
@@ -198,6 +216,7 @@ public class ServicesTests : GameTest
     {
         StartAds();
         AdsManager.Instance.ShowInterstitial(null, "test");
+        EngineHost.Step();
         LoggedEvent revenue = Events("Ad_v5").Single();
         Assert.Equal(0.001, revenue.Parameters["value"]);
         Assert.Equal("USD", revenue.Parameters["currency"]);

@@ -1,4 +1,5 @@
-// Stand-in for the AppLovin MAX ads SDK: no network and no real ads; loads fill at once unless MaxSdk.NoFill is set.
+// Stand-in for the AppLovin MAX ads SDK: no network and no real ads; loads fill at once unless MaxSdk.NoFill is set,
+// and a shown full-screen ad closes on the next frame step.
 using System;
 using System.Collections.Generic;
 using C = MaxSdkCallbacks;
@@ -27,7 +28,7 @@ public class MaxSdk : MaxSdkBase
     public static void InitializeSdk()
     {
         initialized = true;
-        Console.WriteLine($"[MAX] initialized key={sdkKey} consent={consent} ageRestricted={ageRestricted}");
+        UnityEngine.Debug.Log($"[MAX] initialized key={sdkKey} consent={consent} ageRestricted={ageRestricted}");
         C.Initialized(new SdkConfiguration { IsSuccessfullyInitialized = true });
     }
 
@@ -91,8 +92,8 @@ public static class MaxSdkCallbacks
             if (!wasReady) { OnAdDisplayFailedEvent?.Invoke(id, new MaxSdkBase.ErrorInfo { Code = -24, Message = "Ad not ready" }, info); return; }
             OnAdDisplayedEvent?.Invoke(id, info);
             OnAdRevenuePaidEvent?.Invoke(id, info);
-            beforeHidden?.Invoke(id, info);
-            OnAdHiddenEvent?.Invoke(id, info);
+            // The player closes the ad on a later frame.
+            UnityEngine.Engine.later.Add(() => { beforeHidden?.Invoke(id, info); OnAdHiddenEvent?.Invoke(id, info); });
         }
 
         internal static void SetShown(string id, string format, bool show)

@@ -18,7 +18,9 @@ namespace EasyUI.PickerWheelUI
             IsSpinning = true;
             int pieces = Mathf.Max(1, piecesCount), index = Random.Range(0, pieces);
             Transform wheel = wheelCircle != null ? wheelCircle : transform;
-            wheel.DORotate(new Vector3(0, 0, -(360 * 3 + index * 360f / pieces)), spinDuration).OnComplete(() =>
+            // Three whole turns on from where the wheel stands, then on to the piece, always clockwise.
+            float z = wheel.eulerAngles.z, way = Mathf.Repeat(index * 360f / pieces + z, 360);
+            wheel.DORotate(new Vector3(0, 0, z - (360 * 3 + way)), spinDuration).OnComplete(() =>
             {
                 IsSpinning = false;
                 SelectedIndex = index;

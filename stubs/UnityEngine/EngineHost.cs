@@ -17,6 +17,8 @@ internal static class Engine
     internal static readonly List<Coroutine> routines = new();
     internal static readonly List<Inv> invokes = new();
     internal static readonly List<(Object obj, double due)> delayed = new();
+    // Callbacks that stand-ins leave for the next frame step.
+    internal static readonly List<Action> later = new();
     static readonly List<MonoBehaviour> pending = new();
     static readonly Dictionary<(Type, string), MethodInfo> cache = new();
     internal const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -27,7 +29,7 @@ internal static class Engine
     {
         foreach (var o in comps.Concat<Object>(objects)) o.destroyed = true;
         routines.ForEach(r => r.done = true);
-        objects.Clear(); comps.Clear(); mbs.Clear(); routines.Clear(); invokes.Clear(); delayed.Clear(); pending.Clear();
+        objects.Clear(); comps.Clear(); mbs.Clear(); routines.Clear(); invokes.Clear(); delayed.Clear(); later.Clear(); pending.Clear();
         defer = 0; inStep = false;
     }
 
@@ -296,6 +298,11 @@ public static class EngineHost
             Time.real += Time.udt = deltaTime;
             float dt = Time.dt = deltaTime * Time.timeScale;
             Time.t += dt; Time.acc += dt; Time.frameCount++;
+            foreach (var a in Engine.later.ToArray())
+            {
+                Engine.later.Remove(a);
+                try { a(); } catch (Exception e) { Debug.LogException(e); }
+            }
             Engine.StartPass();
             for (float f = Time.fixedDeltaTime; f > 0 && Time.acc >= f - 1e-6; f = Time.fixedDeltaTime)
             {
