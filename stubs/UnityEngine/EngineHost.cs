@@ -200,6 +200,7 @@ internal static class Engine
                 case WaitForEndOfFrame: c.kind = 4; break;
                 case WaitForFixedUpdate: c.kind = 5; break;
                 case Coroutine o: c.kind = 6; c.awaited = o; break;
+                case CustomYieldInstruction y: c.stack.Push(y); break;
                 case IEnumerator e: c.stack.Push(e); continue;
             }
             return;
