@@ -129,16 +129,16 @@ public partial class AdsManager : MonoBehaviour
 
     public void TryInitAndRequestAd()
     {
-        // The SDK is configured only after remote config returns, because consent and age flags
-        // come from ConfigManager.IsEUUser. The success value is ignored, so init runs even when
-        // config loading fails.
+        // The SDK is configured only after remote config returns, because consent comes from
+        // ConfigManager.IsEUUser. The success value is ignored, so init runs even when config
+        // loading fails.
         ConfigManager.InitConfig((success) =>
         {
             // Each call adds this handler again, so repeated calls through ReInitAdSdk add
             // duplicate subscriptions.
             MaxSdkCallbacks.OnSdkInitializedEvent += OnSdkInitialized;
             MaxSdk.SetHasUserConsent(ConfigManager.IsEUUser);
-            MaxSdk.SetIsAgeRestrictedUser(ConfigManager.IsEUUser == false);
+            MaxSdk.SetIsAgeRestrictedUser(false);
             MaxSdk.SetSdkKey(MaxSdkKey);
 
             Initialize();
@@ -156,6 +156,7 @@ public partial class AdsManager : MonoBehaviour
         InitializeInterstitialAds();
         InitializeRewardedAds();
         InitializeBannerAds();
+        InitializeMRecAds();
         InitializeAppOpen();
     }
 
@@ -294,16 +295,7 @@ public partial class AdsManager : MonoBehaviour
 
     private void InterstitialOnAdDisplayedEvent(string adUnitID, MaxSdkBase.AdInfo adInfo)
     {
-        var impressionParameters = new[]
-        {
-            new Firebase.Analytics.Parameter("ad_platform", "AppLovin"),
-            new Firebase.Analytics.Parameter("ad_source", adInfo.NetworkName),
-            new Firebase.Analytics.Parameter("ad_unit_name", adUnitID),
-            new Firebase.Analytics.Parameter("ad_format", adInfo.AdFormat),
-            new Firebase.Analytics.Parameter("value", adInfo.Revenue),
-            new Firebase.Analytics.Parameter("currency", "USD")
-        };
-        FirebaseAnalytics.LogEvent("ad_impression", impressionParameters);
+        // ad_impression is logged once, with the revenue, by OnAdRevenuePaidEvent.
     }
 
     private void InterstitialOnAdDisplayFailedEvent(string adUnitId, MaxSdkBase.ErrorInfo errorInfo,
@@ -408,16 +400,7 @@ public partial class AdsManager : MonoBehaviour
 
     private void RewardedOnAdDisplayedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
     {
-        var impressionParameters = new[]
-        {
-            new Firebase.Analytics.Parameter("ad_platform", "AppLovin"),
-            new Firebase.Analytics.Parameter("ad_source", adInfo.NetworkName),
-            new Firebase.Analytics.Parameter("ad_unit_name", adUnitId),
-            new Firebase.Analytics.Parameter("ad_format", adInfo.AdFormat),
-            new Firebase.Analytics.Parameter("value", adInfo.Revenue),
-            new Firebase.Analytics.Parameter("currency", "USD")
-        };
-        FirebaseAnalytics.LogEvent("ad_impression", impressionParameters);
+        // ad_impression is logged once, with the revenue, by OnAdRevenuePaidEvent.
     }
 
     private void RewardedOnAdClickedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)
@@ -441,6 +424,7 @@ public partial class AdsManager : MonoBehaviour
 
     private void InitializeBannerAds()
     {
+        MaxSdk.CreateBanner(BannerAdUnitId, MaxSdkBase.AdViewPosition.BottomCenter);
         LoadBanner();
     }
 
@@ -469,6 +453,7 @@ public partial class AdsManager : MonoBehaviour
 
     public void InitializeMRecAds()
     {
+        MaxSdk.CreateMRec(MrecAdUnitId, MaxSdkBase.AdViewPosition.Centered);
     }
 
     public void OnMRecAdLoadedEvent(string adUnitId, MaxSdkBase.AdInfo adInfo)

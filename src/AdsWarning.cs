@@ -14,14 +14,11 @@ public class AdsWarning : MonoBehaviour
     void Awake()
     {
         _rect = GetComponent<RectTransform>();
-    }
-
-    private void OnEnable()
-    {
+        // Kept while the notice is hidden, so a later ad can show it again.
         AdsMaxManager.OnPrepareShowPopupIntersAds += OnPrepareShowLoopIntersAds;
     }
 
-    private void OnDisable()
+    private void OnDestroy()
     {
         AdsMaxManager.OnPrepareShowPopupIntersAds -= OnPrepareShowLoopIntersAds;
     }

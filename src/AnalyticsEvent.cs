@@ -10,5 +10,5 @@ public static class AnalyticsEvent
     public static string EARN_VIRTUAL_CURRENCY = "earn_virtual_currency";
     public static string SPEND_VIRTUAL_CURRENCY = "spend_virtual_currency";
 
-    public static string LEVEL_CHECKPOINT = "levelp_checkpoint";
+    public static string LEVEL_CHECKPOINT = "level_checkpoint";
 }

@@ -1,3 +1,4 @@
+using Firebase.Extensions;
 using Firebase.RemoteConfig;
 using System;
 using System.Diagnostics;
@@ -111,11 +112,11 @@ public class RemoteConfigControl : MonoBehaviour
         {
             case LastFetchStatus.Success:
                 FirebaseRemoteConfig.DefaultInstance.ActivateAsync()
-                        .ContinueWith(activateResult =>
+                        .ContinueWithOnMainThread(activateResult =>
                         {
                             UnityEngine.Debug.Log($"<color=#00FF00>FirebaseRemoteConfig RemoteConfigHelper Remote data loaded and ready.</color>");
-                            // Runs in the continuation after activation, so fields change only
-                            // once the fetched values are active.
+                            // Runs on the main thread after activation, so fields change only
+                            // once the fetched values are active, and PlayerPrefs can save them.
                             RefrectProperties();
                             OnFetchDone?.Invoke();
                         });
@@ -183,14 +184,14 @@ public class RemoteConfigControl : MonoBehaviour
     {
         // bool.Parse throws on any stored text other than true or false, ignoring case.
         open_ad_on_off = bool.Parse(PlayerPrefs.GetString("open_ad_on_off", "true"));
-        offline_play_on_off = bool.Parse(PlayerPrefs.GetString("offline_play_on_off", "true"));
+        offline_play_on_off = bool.Parse(PlayerPrefs.GetString("offline_play_on_off", "false"));
         inter_ad_capping_time = PlayerPrefs.GetInt("inter_ad_capping_time", 1);
         open_ad_capping_time = PlayerPrefs.GetInt("open_ad_capping_time", 0);
         OPEN_AD_UNIT_ID = PlayerPrefs.GetString("OPEN_AD_UNIT_ID", "YOUR_OPEN_AD_UNIT_ID");
-        OPEN_AD_UNIT_ID_IOS = PlayerPrefs.GetString("OPEN_AD_UNIT_ID_IOS", OPEN_AD_UNIT_ID_IOS);
+        OPEN_AD_UNIT_ID_IOS = PlayerPrefs.GetString("OPEN_AD_UNIT_ID_IOS", "YOUR_OPEN_AD_UNIT_ID_IOS");
         NATIVE_AD_UNIT_ID = PlayerPrefs.GetString("NATIVE_AD_UNIT_ID", "YOUR_NATIVE_AD_UNIT_ID");
         NATIVE_AD_UNIT_ID_IOS = PlayerPrefs.GetString("NATIVE_AD_UNIT_ID_IOS", "YOUR_NATIVE_AD_UNIT_ID_IOS");
-        inter_ad_loop_time = PlayerPrefs.GetInt("inter_ad_loop_time", 30);
+        inter_ad_loop_time = PlayerPrefs.GetInt("inter_ad_loop_time", 10);
         time_pause_to_show_AOA = PlayerPrefs.GetInt("time_pause_to_show_AOA", 180);
 
     }

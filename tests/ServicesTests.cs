@@ -50,6 +50,7 @@ public class ServicesTests : GameTest
         EngineHost.Run(2f);
         Assert.Equal(1, PlayerPrefs.GetInt("WatchTutorial_on_off"));
         Assert.Empty(Events("ad_opportunity"));
+        Assert.True(Logged("consent=False ageRestricted=False"));
     }
 
     [Fact]
@@ -142,6 +143,7 @@ public class ServicesTests : GameTest
         AdsManager.Instance.ShowRewarded(() => rewards++);
         EngineHost.Step();
         Assert.Equal(1, rewards);
+        Assert.Single(Events("ad_impression"));
         Assert.True(PlayerPrefs.HasKey("WatchTutorial_on_off"));
         Assert.True(AdsMaxManager.IsRewardAdReady());
 
@@ -220,7 +222,7 @@ public class ServicesTests : GameTest
         LoggedEvent revenue = Events("Ad_v5").Single();
         Assert.Equal(0.001, revenue.Parameters["value"]);
         Assert.Equal("USD", revenue.Parameters["currency"]);
-        Assert.Equal(2, Events("ad_impression").Length);
+        Assert.Single(Events("ad_impression"));
         Assert.Equal("INTER", Events("ad_revenue_applovin").Single().Parameters["AD_FORMAT"]);
         Assert.Single(Events("ad_hidden_v5_openads"));
     }
@@ -262,9 +264,14 @@ public class ServicesTests : GameTest
         Assert.True(SceneManager.isLoadLevel);
         Assert.Null(GameObject.Find("Canvas/AdsWarning"));
 
-        // A stopped loop shows nothing.
+        // The hidden notice shows again for the next loop ad.
         MaxSdk.NoFill = false;
         MaxSdk.LoadInterstitial("YOUR_INTERSTITIAL_AD_UNIT_ID");
+        AdsManager.Instance.StartLoopIntersAds();
+        EngineHost.Run(0.1f);
+        Assert.NotNull(GameObject.Find("Canvas/AdsWarning"));
+
+        // A stopped loop shows nothing.
         RemoteConfigControl.Instance.inter_ad_loop_time = 1;
         FirebaseAnalytics.Reset();
         AdsManager.Instance.StartLoopIntersAds();

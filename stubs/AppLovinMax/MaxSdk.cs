@@ -10,6 +10,7 @@ public class MaxSdkBase
     public class ErrorInfo { public int Code; public string Message; }
     public class Reward { public string Label; public int Amount; }
     public class SdkConfiguration { public bool IsSuccessfullyInitialized; }
+    public enum AdViewPosition { TopCenter, Centered, BottomCenter }
 }
 
 public class MaxSdk : MaxSdkBase
@@ -42,9 +43,11 @@ public class MaxSdk : MaxSdkBase
     public static bool IsAppOpenAdReady(string id) => C.AppOpen.IsReady(id);
     public static void ShowAppOpenAd(string id) => C.AppOpen.Show(id, "APPOPEN");
     public static void LoadBanner(string id) => C.Banner.Load(id, "BANNER");
+    public static void CreateBanner(string id, AdViewPosition position) => C.Banner.Create(id);
     public static void ShowBanner(string id) => C.Banner.SetShown(id, "BANNER", true);
     public static void HideBanner(string id) => C.Banner.SetShown(id, "BANNER", false);
     public static bool IsBannerShowing(string id) => C.Banner.IsShown(id);
+    public static void CreateMRec(string id, AdViewPosition position) => C.MRec.Create(id);
     public static void ShowMRec(string id) => C.MRec.SetShown(id, "MREC", true);
     public static void HideMRec(string id) => C.MRec.SetShown(id, "MREC", false);
     public static bool IsMRecShowing(string id) => C.MRec.IsShown(id);
@@ -70,7 +73,7 @@ public static class MaxSdkCallbacks
         public static event Action<string, MaxSdkBase.AdInfo> OnAdLoadedEvent, OnAdDisplayedEvent, OnAdClickedEvent, OnAdHiddenEvent, OnAdRevenuePaidEvent;
         public static event Action<string, MaxSdkBase.ErrorInfo> OnAdLoadFailedEvent;
         public static event Action<string, MaxSdkBase.ErrorInfo, MaxSdkBase.AdInfo> OnAdDisplayFailedEvent;
-        static readonly HashSet<string> ready = new(), shown = new();
+        static readonly HashSet<string> ready = new(), shown = new(), created = new();
 
         internal static void Load(string id, string format)
         {
@@ -93,12 +96,18 @@ public static class MaxSdkCallbacks
             OnAdDisplayedEvent?.Invoke(id, info);
             OnAdRevenuePaidEvent?.Invoke(id, info);
             // The player closes the ad on a later frame.
-            UnityEngine.Engine.later.Add(() => { beforeHidden?.Invoke(id, info); OnAdHiddenEvent?.Invoke(id, info); });
+            lock (UnityEngine.Engine.later) UnityEngine.Engine.later.Add(() => { beforeHidden?.Invoke(id, info); OnAdHiddenEvent?.Invoke(id, info); });
         }
 
+        internal static void Create(string id) { lock (created) created.Add(id); }
+
+        // An ad view that was never created has nothing to show.
         internal static void SetShown(string id, string format, bool show)
         {
-            Console.WriteLine($"[MAX] {(show ? "show" : "hide")} {format} {id}");
+            bool made;
+            lock (created) made = created.Contains(id);
+            Console.WriteLine($"[MAX] {(show ? "show" : "hide")} {format} {id}" + (made ? "" : ": not created"));
+            show &= made;
             lock (shown) { if (show) shown.Add(id); else shown.Remove(id); }
         }
 
@@ -111,6 +120,7 @@ public static class MaxSdkCallbacks
             OnAdDisplayFailedEvent = null;
             lock (ready) ready.Clear();
             lock (shown) shown.Clear();
+            lock (created) created.Clear();
         }
     }
 

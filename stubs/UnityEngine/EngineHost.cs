@@ -17,7 +17,7 @@ internal static class Engine
     internal static readonly List<Coroutine> routines = new();
     internal static readonly List<Inv> invokes = new();
     internal static readonly List<(Object obj, double due)> delayed = new();
-    // Callbacks that stand-ins leave for the next frame step.
+    // Callbacks that stand-ins leave for the next frame step; other threads add to it under its lock.
     internal static readonly List<Action> later = new();
     static readonly List<MonoBehaviour> pending = new();
     static readonly Dictionary<(Type, string), MethodInfo> cache = new();
@@ -299,11 +299,10 @@ public static class EngineHost
             Time.real += Time.udt = deltaTime;
             float dt = Time.dt = deltaTime * Time.timeScale;
             Time.t += dt; Time.acc += dt; Time.frameCount++;
-            foreach (var a in Engine.later.ToArray())
-            {
-                Engine.later.Remove(a);
+            Action[] due;
+            lock (Engine.later) { due = Engine.later.ToArray(); Engine.later.Clear(); }
+            foreach (var a in due)
                 try { a(); } catch (Exception e) { Debug.LogException(e); }
-            }
             Engine.StartPass();
             for (float f = Time.fixedDeltaTime; f > 0 && Time.acc >= f - 1e-6; f = Time.fixedDeltaTime)
             {

@@ -81,11 +81,14 @@ public static class PlayerPrefs
             return map ??= new();
         }
     }
+    // As in Unity, PlayerPrefs work on the main thread only: code that a task runs (a continuation) is refused.
+    static Dictionary<string, string> Main() => System.Threading.Tasks.Task.CurrentId != null
+        ? throw new InvalidOperationException("PlayerPrefs can only be called from the main thread.") : M;
     static void Edit(Action<Dictionary<string, string>> change)
     {
-        lock (gate) { change(M); File.WriteAllText(loaded, JsonSerializer.Serialize(map)); }
+        lock (gate) { change(Main()); File.WriteAllText(loaded, JsonSerializer.Serialize(map)); }
     }
-    static string Get(string key, char kind) { lock (gate) return M.TryGetValue(key, out var v) && v[0] == kind ? v.Substring(2) : null; }
+    static string Get(string key, char kind) { lock (gate) return Main().TryGetValue(key, out var v) && v[0] == kind ? v.Substring(2) : null; }
     static readonly CultureInfo inv = CultureInfo.InvariantCulture;
     public static void SetInt(string key, int value) => Edit(m => m[key] = "i:" + value.ToString(inv));
     public static void SetFloat(string key, float value) => Edit(m => m[key] = "f:" + value.ToString(inv));
@@ -93,7 +96,7 @@ public static class PlayerPrefs
     public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s, inv) : defaultValue;
     public static float GetFloat(string key, float defaultValue = 0) => Get(key, 'f') is string s ? float.Parse(s, inv) : defaultValue;
     public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-    public static bool HasKey(string key) { lock (gate) return M.ContainsKey(key); }
+    public static bool HasKey(string key) { lock (gate) return Main().ContainsKey(key); }
     public static void DeleteKey(string key) => Edit(m => m.Remove(key));
     public static void DeleteAll() => Edit(m => m.Clear());
     public static void Save() => Edit(m => { });
