@@ -64,7 +64,8 @@ public class Combo : MonoBehaviour
 
         if (combo>0)
         {
-            comboTimeRing.fillAmount = time / defaultFillAmount;
+            // The ring drains from its enable-time fill to empty as the 8-unit timer runs out.
+            comboTimeRing.fillAmount = time / 8 * defaultFillAmount;
             // The timer runs at twice game speed, so 8 units last about 4 seconds.
             time -= Time.deltaTime*2;
         }

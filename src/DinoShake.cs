@@ -29,11 +29,11 @@ public class DinoShake : MonoBehaviour
     public void Flicker(int count)
     {
 
-        // Both move targets come from the position at call time; one bob lasts 0.4 s.
+        // Each bob dips a third of a unit and comes back to where it began; one bob lasts 0.4 s.
         DOTween.Sequence()
             .Append(transform.DOMove(transform.position + (Vector3.down / 3f), .1f).SetEase(Ease.Linear))
             .AppendInterval(.1f)
-            .Append(transform.DOMove(transform.position + (Vector3.up / 3f), .1f).SetEase(Ease.Linear))
+            .Append(transform.DOMove(transform.position, .1f).SetEase(Ease.Linear))
             .AppendInterval(.1f).OnComplete(() =>
             {
                 // Starting at 0 gives four bobs; 3 or more gives one.

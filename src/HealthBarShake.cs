@@ -48,7 +48,7 @@ public class HealthBarShake : MonoBehaviour
         DOTween.Sequence()
             .Append(transform.DOMove(transform.position + (Vector3.down / 3f), .1f).SetEase(Ease.Linear))
             .AppendInterval(.1f)
-            .Append(transform.DOMove(transform.position + (Vector3.up / 3f), .1f).SetEase(Ease.Linear))
+            .Append(transform.DOMove(transform.position, .1f).SetEase(Ease.Linear))
             .AppendInterval(.1f).OnComplete(() =>
             {
                 // Count 0 runs four bobs, 1.6 s in all; any count of 3 or more runs one.

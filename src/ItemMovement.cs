@@ -33,9 +33,8 @@ public class ItemMovement : MonoBehaviour
     {
         gameManager = GameManager.Instance;
         popupManager = PopupManager.Instance;
-        // Any level at or above PlayerLevel6 takes this first branch, so the 0.95 branch below is
-        // reached only if PlayerLevel9 is below PlayerLevel6.
-        if (gameManager.playerLevel >= Constants.PlayerLevel6)
+        // Levels 6 to 8 take this first branch; level 9 and above take the 0.95 branch below.
+        if (gameManager.playerLevel >= Constants.PlayerLevel6 && gameManager.playerLevel < Constants.PlayerLevel9)
         {
             time = 1f;
         }

@@ -87,9 +87,8 @@ public partial class PlayerManager : MonoBehaviour
 
 	private void Update()
 	{
-		// The fall-below-height check runs before the isFalse guard, so boolFinishGame is called
-		// again on every frame the player stays below height1.
-		bool flag = base.transform.position.y < GameOverController.Instance.height1;
+		// Falling below height1 finishes the game once; isFalse then keeps it from running again.
+		bool flag = !this.isFalse && base.transform.position.y < GameOverController.Instance.height1;
 		if (flag)
 		{
 			this.boolFinishGame();
@@ -288,10 +287,13 @@ public partial class PlayerManager : MonoBehaviour
 		increase.EnemyStats.bonusExp = this.stackExpTemp;
 		increase.MyValue(increase.EnemyStats);
 		this.EndIframe();
+		// Only the running StackExpCalculator is stopped, before StackExpActive starts the next
+		// one; the level-up, invulnerable-frame and pause-time coroutines go on.
+		if (this.stackExpCalculator != null)
+		{
+			base.StopCoroutine(this.stackExpCalculator);
+		}
 		this.StackExpActive();
-		// This stops every coroutine on this component, including the StackExpCalculator that
-		// StackExpActive has just started.
-		base.StopAllCoroutines();
 		this.expTrailFX.SetActive(false);
 	}
 

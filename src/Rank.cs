@@ -47,8 +47,8 @@ public class Rank : MonoBehaviour
             }
         });
         // Runs during Awake, before any click, so it saves the loaded value minus 4, e.g. 600 is
-        // saved as 596.
-        UnityEngine.PlayerPrefs.SetInt("startRank", offsetRank - 4);
+        // saved as 596, but never less than numberOfItemAbove, so every row above keeps a name.
+        UnityEngine.PlayerPrefs.SetInt("startRank", Mathf.Max(offsetRank - 4, numberOfItemAbove));
     }
 
     /// <summary>

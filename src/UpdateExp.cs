@@ -91,9 +91,6 @@ public class UpdateExp : MonoBehaviour
             ExpPoint.transform.localPosition = new Vector2(Slider, 0);
             pos = ExpPoint.transform.position;
             expFX.transform.position = pos;
-            // Zeroes the slider once the effect has been placed, so the effect is moved only on a
-            // frame with a positive value.
-            expSlider.value = defaultValue;
         }
     }
     #endregion

@@ -47,6 +47,8 @@ public class GameplayTests : GameTest
         EnemyAtPlayer(3);
         EngineHost.Step();
         Assert.Equal(8, Stats.playerExp);
+        EngineHost.Step();
+        Assert.Equal(8f, GameObject.Find("ExpSlider").GetComponent<UnityEngine.UI.Slider>().value);
         Assert.Equal(Stats.health, Player.hp);
         Assert.Equal("food_consumed", AudioController.Instance.GetComponent<AudioSource>().oneShots.Last().name);
         Assert.Equal(0, Stats.currentPlayerLevel);
@@ -136,6 +138,10 @@ public class GameplayTests : GameTest
         Assert.True(Player.isFalse);
         Assert.True(Popup("popupGameOver").activeSelf);
         Assert.False(GameManager.Instance.shootingAble);
+        // It finishes once, not on every frame below the height.
+        Popup("popupGameOver").SetActive(false);
+        EngineHost.Step();
+        Assert.False(Popup("popupGameOver").activeSelf);
     }
 
     [Fact]
@@ -144,6 +150,9 @@ public class GameplayTests : GameTest
         PlayStill();
         Find<UnityEngine.UI.Button>("Canvas/HUD/PauseTimeButton").onClick.Invoke();
         Assert.Equal(0.3f, Time.timeScale);
+        // Eating an enemy meanwhile leaves the countdown running.
+        EnemyAtPlayer(3);
+        EngineHost.Step();
         EngineHost.Run(9.8f);
         Assert.Equal(0.3f, Time.timeScale);
         Assert.True(Field(Player, "popupPauseTime").activeSelf);

@@ -22,8 +22,10 @@ public class ScreenTests : GameTest
         Assert.Equal("COMBO: 1", Find<TextMeshProUGUI>("Canvas/Combo/ComboText").text);
         Assert.Equal(5f, Find<RectTransform>("Canvas/Combo/ComboRect").sizeDelta.x);
         Assert.Equal(0.1f, Find<Image>("Canvas/Combo/BG").fillAmount, 3);
-        EngineHost.Run(3.8f);
-        Assert.InRange(Find<Image>("Canvas/Combo/Ring").fillAmount, 0.2f, 0.6f);
+        EngineHost.Run(2f);
+        Assert.Equal(0.5f, Find<Image>("Canvas/Combo/Ring").fillAmount, 1);
+        EngineHost.Run(1.8f);
+        Assert.InRange(Find<Image>("Canvas/Combo/Ring").fillAmount, 0.01f, 0.1f);
         EngineHost.Run(0.3f);
         Assert.Equal("COMBO: 0", Find<TextMeshProUGUI>("Canvas/Combo/ComboText").text);
         Assert.Equal(1f, Find<Image>("Canvas/Combo/Ring").fillAmount);
@@ -54,17 +56,18 @@ public class ScreenTests : GameTest
     public void RankPlacesThePlayerRowAndNextAddsNamedRowsAboveAndBelow()
     {
         Boot();
-        PlayerPrefs.SetInt("startRank", 600);
+        // Near the top the stored start rank stops at the rows above it.
+        PlayerPrefs.SetInt("startRank", 5);
         Child("Canvas", "RankScreen").SetActive(true);
-        Assert.Equal(596, PlayerPrefs.GetInt("startRank"));
+        Assert.Equal(3, PlayerPrefs.GetInt("startRank"));
         Assert.Equal("1", Find<TextMeshProUGUI>("Canvas/RankScreen/RankList/PlayerRow/Rank").text);
         Transform list = GameObject.Find("Canvas/RankScreen/RankList").transform;
         Assert.Equal(0f, list.localPosition.y);
 
         Find<Button>("Canvas/RankScreen/Next").onClick.Invoke();
         RankItemOther[] rows = list.GetComponentsInChildren<RankItemOther>();
-        Assert.Equal(new[] { 599, 598, 597, 601, 602, 603 }, rows.Select(r => r.rank));
-        Assert.Equal("Player599", EngineHost.GetField<TextMeshProUGUI>(rows[0], "txtName").text);
+        Assert.Equal(new[] { 4, 3, 2, 6, 7, 8 }, rows.Select(r => r.rank));
+        Assert.Equal("Player4", EngineHost.GetField<TextMeshProUGUI>(rows[0], "txtName").text);
         Assert.NotNull(EngineHost.GetField<Image>(rows[0], "flat").sprite);
 
         // The new rows overlap the player row, which scrolls the list.
@@ -141,11 +144,13 @@ public class ScreenTests : GameTest
         Transform dino = DinoShake.Instance.transform;
         float y = dino.position.y;
         DinoShake.Instance.Flicker(0);
+        HealthBarShake.Instance.Flicker(0);
         EngineHost.Run(0.15f);
         Assert.Equal(y - 1f / 3f, dino.position.y, 3);
-        // Each bob starts from where the last one ended, a third higher.
+        // Each bob comes back to where it began.
         EngineHost.Run(1.6f);
-        Assert.Equal(y + 4f / 3f, dino.position.y, 3);
+        Assert.Equal(y, dino.position.y, 3);
+        Assert.Equal(start.y, bar.position.y, 3);
     }
 
     [Fact]
