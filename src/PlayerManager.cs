@@ -88,8 +88,7 @@ public partial class PlayerManager : MonoBehaviour
 	private void Update()
 	{
 		// Falling below height1 finishes the game once; isFalse then keeps it from running again.
-		bool flag = !this.isFalse && base.transform.position.y < GameOverController.Instance.height1;
-		if (flag)
+		if (!this.isFalse && base.transform.position.y < GameOverController.Instance.height1)
 		{
 			this.boolFinishGame();
 		}
@@ -109,8 +108,7 @@ public partial class PlayerManager : MonoBehaviour
 			this.RestrictedMoving();
 			Debug.Log(this.boxCollider.size.y.ToString() + "-" + this.boxCollider.size.x.ToString());
 		}
-		bool isLevelUp = this.isLevelUp;
-		if (isLevelUp)
+		if (this.isLevelUp)
 		{
 			// While a level-up is pending, the current stack is copied every frame so a later
 			// StackExp trigger can pay it out.
@@ -120,9 +118,7 @@ public partial class PlayerManager : MonoBehaviour
 
 	private void FlipPlayer()
 	{
-		Collider2D collider2D = Physics2D.OverlapCircle(base.transform.position, 5f, this.layerFlipSprite);
-		bool flag = collider2D;
-		if (flag)
+		if (Physics2D.OverlapCircle(base.transform.position, 5f, this.layerFlipSprite))
 		{
 			this.sprite.flipX = true;
 		}
@@ -131,23 +127,19 @@ public partial class PlayerManager : MonoBehaviour
 	private void RestrictedMoving()
 	{
 		// The y position is clamped against minZ/maxZ, the stage's depth limits.
-		bool flag = base.transform.position.y < this.stageController.minZ;
-		if (flag)
+		if (base.transform.position.y < this.stageController.minZ)
 		{
 			base.transform.position = new Vector3(base.transform.position.x, this.stageController.minZ, base.transform.position.z);
 		}
-		bool flag2 = base.transform.position.y > this.stageController.maxZ;
-		if (flag2)
+		if (base.transform.position.y > this.stageController.maxZ)
 		{
 			base.transform.position = new Vector3(base.transform.position.x, this.stageController.maxZ, base.transform.position.z);
 		}
-		bool flag3 = base.transform.position.x > this.stageController.maxX;
-		if (flag3)
+		if (base.transform.position.x > this.stageController.maxX)
 		{
 			base.transform.position = new Vector3(this.stageController.maxX, base.transform.position.y, base.transform.position.z);
 		}
-		bool flag4 = base.transform.position.x < this.stageController.minX;
-		if (flag4)
+		if (base.transform.position.x < this.stageController.minX)
 		{
 			base.transform.position = new Vector3(this.stageController.minX, base.transform.position.y, base.transform.position.z);
 		}
@@ -158,14 +150,12 @@ public partial class PlayerManager : MonoBehaviour
 		this.StackExpBuff(collision);
 		this.ColliderBehaviour(collision);
 		// FinishPoint completes the stage only when a level-up is pending or choose mode is on.
-		bool flag = collision.CompareTag("FinishPoint") && this.isLevelUp;
-		if (flag)
+		if (collision.CompareTag("FinishPoint") && this.isLevelUp)
 		{
 			this.stageController.SetIsWhichStageEqualsFinish();
 			this.playerController.AfterFinish();
 		}
-		bool flag2 = collision.CompareTag("FinishPoint") && this.isChooseMode;
-		if (flag2)
+		if (collision.CompareTag("FinishPoint") && this.isChooseMode)
 		{
 			this.stageController.SetIsWhichStageEqualsFinish();
 			this.isChooseMode = false;
@@ -174,11 +164,9 @@ public partial class PlayerManager : MonoBehaviour
 
 	private void StackExpBuff(Collider2D collision)
 	{
-		bool hasExpStack = this.playerStats.HasExpStack;
-		if (hasExpStack)
+		if (this.playerStats.HasExpStack)
 		{
-			bool flag = collision.CompareTag("StackExp");
-			if (flag)
+			if (collision.CompareTag("StackExp"))
 			{
 				// Net effect is baseExp = stackExpHolder * 2. Example: holder 7 gives baseExp 14,
 				// whatever baseExp was before. The holder is then cleared so the bonus pays once.
@@ -187,17 +175,12 @@ public partial class PlayerManager : MonoBehaviour
 				this.playerStats.baseExp = this.playerStats.baseExp - this.stackExpTemp;
 				this.stackExpHolder = 0;
 			}
-			else
-			{
-				this.playerStats.baseExp = this.playerStats.baseExp;
-			}
 		}
 	}
 
 	private void ColliderBehaviour(Collider2D collision)
 	{
-		bool flag = collision.CompareTag("EnemyLV1") || collision.CompareTag("AirEnemy") || collision.CompareTag("EnemyLV2");
-		if (flag)
+		if (collision.CompareTag("EnemyLV1") || collision.CompareTag("AirEnemy") || collision.CompareTag("EnemyLV2"))
 		{
 			GetEnemyStats increase = collision.GetComponent<GetEnemyStats>();
 			this.CheckGetDamage(increase);
@@ -213,8 +196,7 @@ public partial class PlayerManager : MonoBehaviour
 		this.isCombo = false;
 		// A hit converts into exp when the player is not in its damage state, or always when the
 		// enemy is Suiko.
-		bool flag = !this.isGetDamage || increase.EnemyStats.isSuiko;
-		if (flag)
+		if (!this.isGetDamage || increase.EnemyStats.isSuiko)
 		{
 			this.playerStats.baseExp = loseStackExpScript.GetTempBaseExp();
 			this.playerStats.playerExp = this.playerStats.playerExp + increase.EnemyStats.exp;
@@ -222,8 +204,7 @@ public partial class PlayerManager : MonoBehaviour
 			this.hp = this.playerStats.health;
 			// PlusExp runs only when no level was gained; on a level-up, only the bite sound plays
 			// here and the level-up path comes through OnLevelUp.
-			bool flag2 = this.tempLevel >= this.playerStats.currentPlayerLevel;
-			if (flag2)
+			if (this.tempLevel >= this.playerStats.currentPlayerLevel)
 			{
 				this.PlusExp(increase);
 			}
@@ -339,11 +320,8 @@ public partial class PlayerManager : MonoBehaviour
 	{
 		// The stack starts only while playing and with a positive baseExp. reduce is 5% of exp in
 		// integer math, e.g. exp 250 gives 12.
-		bool flag = this.playerStats.baseExp > 0;
-		bool flag2 = this.isPlaying && flag;
-		if (flag2)
+		if (this.isPlaying && this.playerStats.baseExp > 0)
 		{
-			this.playerStats.baseExp = this.playerStats.baseExp;
 			this.playerStats.reduce = this.playerStats.playerExp * 5 / 100;
 			this.playerStats.playerState = PlayerState.HaveStackExp;
 			this.playerStats.HasExpStackValue();
@@ -360,8 +338,7 @@ public partial class PlayerManager : MonoBehaviour
 	{
 		while (this.isPlaying)
 		{
-			bool flag = this.playerStats.stackExp > this.playerStats.baseExp;
-			if (flag)
+			if (this.playerStats.stackExp > this.playerStats.baseExp)
 			{
 				this.playerStats.stackExp = this.playerStats.baseExp;
 				break;
@@ -370,8 +347,7 @@ public partial class PlayerManager : MonoBehaviour
 			this.isNotHaveExpWhenStack = false;
 			this.hud.BarAnimation();
 			this.hud.StackExpSetActive();
-			bool flag2 = this.playerStats.stackExp >= this.playerStats.baseExp;
-			if (flag2)
+			if (this.playerStats.stackExp >= this.playerStats.baseExp)
 			{
 				break;
 			}
@@ -384,7 +360,6 @@ public partial class PlayerManager : MonoBehaviour
 	public void StackExpExpired()
 	{
 		this.playerStats.stackExp = 0;
-		this.playerStats.baseExp = this.playerStats.baseExp;
 		this.playerStats.playerState = PlayerState.NotHaveStackExp;
 		this.playerStats.HasExpStackValue();
 		this.hud.BarAnimation();
@@ -459,8 +434,7 @@ public partial class PlayerManager : MonoBehaviour
 			// timeScale is set again on every frame of the loop and restored to 1 only when the
 			// counter runs out.
 			Time.timeScale = 0.3f;
-			bool flag = this.countPlayPauseTime <= 0f;
-			if (flag)
+			if (this.countPlayPauseTime <= 0f)
 			{
 				Time.timeScale = 1f;
 				this.popupPauseTime.SetActive(false);
