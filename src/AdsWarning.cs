@@ -26,9 +26,9 @@ public class AdsWarning : MonoBehaviour
     /// <summary>
     /// true means an interstitial is about to show; false means it failed to load.
     /// </summary>
-    private void OnPrepareShowLoopIntersAds(bool b)
+    private void OnPrepareShowLoopIntersAds(bool isPrepareShow)
     {
-        if (b)
+        if (isPrepareShow)
         {
             transform.gameObject.SetActive(true);
             _tmpContent.color = GameConstants.GreenColor;
@@ -47,8 +47,7 @@ public class AdsWarning : MonoBehaviour
             // and the notice slides away.
             DOVirtual.DelayedCall(2F, delegate
             {
-                bool checkReward = AdsMaxManager.IsRewardAdReady();
-                if (checkReward)
+                if (AdsMaxManager.IsRewardAdReady())
                 {
                     AdsMaxManager.ShowRewardAd((playReward) =>
                     {

@@ -16,7 +16,6 @@ public class BomBoostText : MonoBehaviour
     {
         // The value is read from gameManager every frame, so gameManager must be set before Update
         // first runs.
-        int value = gameManager.bomBoostText;
-        TMP_Text.text = value.ToString();
+        TMP_Text.text = gameManager.bomBoostText.ToString();
     }
 }

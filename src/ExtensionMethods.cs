@@ -9,7 +9,6 @@ public static class ExtensionMethods
         int posUnderscore = name.IndexOf("_", System.StringComparison.Ordinal);
         if (posUnderscore == -1) return name;
 
-        var removedInstance = name.Substring(0, posUnderscore);
-        return removedInstance;
+        return name.Substring(0, posUnderscore);
     }
 }
