@@ -13,9 +13,9 @@ public class BomBoostActive : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        // A pickup counts only for the "user" tag and only while no popup is active. popupManager
+        // A pickup counts only for the player's tag and only while no popup is active. popupManager
         // must be set before the first trigger.
-        if (collision.CompareTag("user") && popupManager.activePopup == null)
+        if (collision.CompareTag(GameConstants.TAG_PLAYER) && popupManager.activePopup == null)
         {
             gameObject.SetActive(false);
             Invoke(nameof(DelayPopup), 3f);

@@ -11,9 +11,9 @@ public class DoubleBuffActive : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        // This counts only for the "user" tag and only while no popup is active. popupManager must
-        // be set before the first trigger.
-        if (collision.CompareTag("user") && popupManager.activePopup == null)
+        // This counts only for the player's tag and only while no popup is active. popupManager
+        // must be set before the first trigger.
+        if (collision.CompareTag(GameConstants.TAG_PLAYER) && popupManager.activePopup == null)
         {
             // As with the stack exp buff, the pickup hides at once and counts three seconds later.
             gameObject.SetActive(false);

@@ -43,7 +43,7 @@ public class ItemMovement : MonoBehaviour
             time = 0.95f;
         }
         // At level zero the item hides itself but the checkpoint scaling below still runs.
-        if (gameManager.playerLevel == 0)
+        if (gameManager.playerLevel == Constants.PlayerLevel0)
         {
             gameObject.SetActive(false);
         }
@@ -181,11 +181,11 @@ public class ItemMovement : MonoBehaviour
     }
 
 
-    private void ScaleBuff(int Level)
+    private void ScaleBuff(int checkpointIndex)
     {
         // Indexes outside 1 to 4, including 0 or -1 when no checkpoint exists, leave the scale
         // unchanged.
-        switch (Level)
+        switch (checkpointIndex)
         {
             case 1:
                 transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);

@@ -80,15 +80,15 @@ public class UpdateExp : MonoBehaviour
     /// </summary>
     private void ExpBarFX()
     {
-        float Slider = expSlider.value;
+        float sliderValue = expSlider.value;
 
-        if(Slider>defaultValue)
+        if(sliderValue>defaultValue)
         {
             expFX = expTrailFX.transform.GetChild(0).gameObject;
             expFX.SetActive(true);
             // The slider value is used directly as a local x offset, so 5 exp puts the point 5
             // units along.
-            ExpPoint.transform.localPosition = new Vector2(Slider, 0);
+            ExpPoint.transform.localPosition = new Vector2(sliderValue, 0);
             pos = ExpPoint.transform.position;
             expFX.transform.position = pos;
         }
