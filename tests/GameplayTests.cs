@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A run in the game scene: the player, hazards, enemy waves, items and buffs (jobs J12 to J16).
+/// A run in the game scene: the player, hazards, enemy waves, items and buffs.
 /// </summary>
 public class GameplayTests : GameTest
 {

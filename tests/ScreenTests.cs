@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Menus, popups, effects and helpers (jobs J17 to J27).
+/// Menus, popups, effects and helpers.
 /// </summary>
 public class ScreenTests : GameTest
 {

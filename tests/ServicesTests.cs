@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Boot, remote config, ads, analytics, Firebase and Facebook (jobs J1 to J11).
+/// Boot, remote config, ads, analytics, Firebase and Facebook.
 /// </summary>
 public class ServicesTests : GameTest
 {
